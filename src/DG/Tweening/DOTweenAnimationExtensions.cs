@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class DOTweenAnimationExtensions
+    {
+		/// <summary>
+		/// True when the component is T or derives from it; null gives false.
+		/// </summary>
+		public static bool IsSameOrSubclassOf<T>(this Component t)
+		{
+			return t is T;
+		}
+    }
+}
