@@ -38,6 +38,14 @@ public abstract class GameTest : IDisposable
 		Wait(2 * Program.Frame);
 	}
 
+	/// <summary>Opens the play scene and starts the level through the selection panel, past its intro.</summary>
+	protected static void Play(int level)
+	{
+		Load("GamePlay");
+		Program.Click("LevelSelection", "SelectLevel", level);
+		Program.Click("GameManager", "SkipIntro");
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return GameObject.Find(name);
