@@ -68,6 +68,7 @@ public class LevelSelection : MonoBehaviour {
 		if (calladsOnce == true) {
 			calladsOnce = false;
 			if (PlayerPrefs.GetInt ("isAdsoff") == 0) {
+				AdsHandler.Instance.LoadAd ();
 			}
 		}
 	}

@@ -109,6 +109,7 @@ public class UIManager1 : MonoBehaviour {
 		// Any status other than "win", including null, shows the lose dialog.
 		if (status == "win") {
 			gameWinDailog.gameObject.SetActive (true);
+			ShowRateUs();
 			UnlockNextLevel();
 
 			foreach (AudioSource a in stopAudios) {
