@@ -249,4 +249,97 @@ public class LevelTests : GameTest
 		Wait(4.1f);
 		Assert.Equal(0, Game.currentObjective);
 	}
+
+	[Fact]
+	public void PauseStopsTimeAndListedAudioResumeRestoresThemAndDialogButtonsClose()
+	{
+		Play(1);
+		UIManager1 ui = Game.GetComponent<UIManager1>();
+		Program.Click("GameManager", "HelpOK");
+		Assert.Null(Find("HelpDialog"));
+		ui.skipDailog.SetActive(true);
+		Program.Click("GameManager", "NoVideoOK");
+		Assert.Null(Find("SkipDialog"));
+		Program.Click("GameManager", "ShowMoreGames");
+		Assert.Contains("[moregames] shown", Output);
+
+		Program.Click("GameManager", "PauseGame");
+		Wait(Program.Frame);
+		string shown = Find("TimerText").GetComponent<Text>().text;
+		Wait(5);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(shown, Find("TimerText").GetComponent<Text>().text);
+		Assert.NotNull(Find("PauseDialog"));
+		Assert.All(ui.stopAudios, a => Assert.False(a.enabled));
+		Program.Click("GameManager", "ResumeGame");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Null(Find("PauseDialog"));
+		Assert.All(ui.stopAudios, a => Assert.True(a.enabled));
+	}
+
+	[Fact]
+	public void RestartMainMenuAndNextLevelReloadTheSceneWithTimeRunning()
+	{
+		foreach (string button in new[] { "RestartGame", "MainMenu", "NextLevel" }) {
+			Play(1);
+			Program.Click("GameManager", "PauseGame");
+			Program.Click("GameManager", button);
+			Wait(Program.Frame);
+			Assert.Equal(1, Time.timeScale);
+			Assert.Equal("GamePlay", Engine.ActiveScene);
+			Assert.NotNull(Find("LevelSelection"));
+			Assert.Null(Find("Stage1"));
+		}
+	}
+
+	[Fact]
+	public void SkipLevelByVideoMovesOnOneFromTheHighestOpenLevelUpToNineWithAdsOn()
+	{
+		PlayerPrefs.SetInt("UnlockLevels", 9);
+		Play(9);
+		Program.Click("GameManager", "ShowRewardedVideo");
+		Assert.Equal(10, PlayerPrefs.GetInt("UnlockLevels"));
+		Assert.Equal(10, PlayerPrefs.GetInt("CurrentLevel"));
+		Wait(Program.Frame);
+		Assert.Null(Find("Stage9"));
+
+		Play(10);
+		Program.Click("GameManager", "ShowRewardedVideo");
+		Assert.Equal(10, PlayerPrefs.GetInt("UnlockLevels"));
+
+		PlayerPrefs.SetInt("isAdsoff", 1);
+		Play(2);
+		PlayerPrefs.SetInt("UnlockLevels", 2);
+		Program.Click("GameManager", "ShowRewardedVideo");
+		Assert.Equal(2, PlayerPrefs.GetInt("UnlockLevels"));
+	}
+
+	static void WinLevelOne()
+	{
+		Play(1);
+		Program.Touch("Ring1");
+		Program.Touch("Ring2");
+		Program.Touch("Ring3");
+		Wait(5);
+	}
+
+	[Fact]
+	public void RateUsStepsOpenOnAWonLevelOneUntilThePlayerRates()
+	{
+		WinLevelOne();
+		Assert.NotNull(Find("RateUs1"));
+		Program.Click("GameManager", "OpenRateUs2");
+		Assert.Null(Find("RateUs1"));
+		Assert.NotNull(Find("RateUs2"));
+		Program.Click("GameManager", "OpenRateUs3");
+		Assert.Null(Find("RateUs2"));
+		Assert.NotNull(Find("RateUs3"));
+		Program.Click("GameManager", "RateGame");
+		Assert.Null(Find("RateUs3"));
+		Assert.Contains("[url] open https://play.google.com/store/apps/details?id=com.example.webhero", Output);
+
+		WinLevelOne();
+		Assert.NotNull(Find("WinDialog"));
+		Assert.Null(Find("RateUs1"));
+	}
 }
