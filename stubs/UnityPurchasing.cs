@@ -35,9 +35,9 @@ namespace UnityEngine.Purchasing
 	}
 
 	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, PaymentDeclined, UserCancelled, Unknown }
+	public enum PurchaseProcessingResult { Complete }
+	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public static class AppleAppStore { public const string Name = "AppleAppStore"; }
 	public static class GooglePlay { public const string Name = "GooglePlay"; }
@@ -52,7 +52,6 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id, storeSpecificId;
-		public ProductType type;
 	}
 
 	public class Product
@@ -88,7 +87,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs = null)
 		{
-			products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
+			products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
 			return this;
 		}
 	}
