@@ -28,11 +28,9 @@ public static class Scenes
 		return o;
 	}
 
-	static Text Label(string name, Transform parent, string text = "")
+	static Text Label(string name, Transform parent)
 	{
-		Text t = Obj(name, parent).AddComponent<Text>();
-		t.text = text;
-		return t;
+		return Obj(name, parent).AddComponent<Text>();
 	}
 
 	static T Fader<T>(string name) where T : ScreenFader, new()
@@ -85,11 +83,8 @@ public static class Scenes
 		ui.gameWinDailog = Obj("WinDialog", null, false).transform;
 		ui.nextButton = Obj("NextButton", ui.gameWinDailog).AddComponent<Button>();
 		ui.skipDailog = Obj("SkipDialog", null, false);
-		ui.skipBtn = Obj("SkipButton");
 		ui.skipIntroBtn = Obj("SkipIntro");
 		ui.rateUs = new[] { Obj("RateUs1", null, false), Obj("RateUs2", null, false), Obj("RateUs3", null, false) };
-		ui.gameWin = new AudioClip { name = "win" };
-		ui.gameLose = new AudioClip { name = "lose" };
 		ui.stopAudios = new[] { managers.GetComponent<AudioSource>(), Obj("Music").AddComponent<AudioSource>() };
 		ui.LoadingDailog = Obj("LoadingDialog").transform;
 
@@ -130,7 +125,6 @@ public static class Scenes
 		spider.mainCam = camera;
 		spider.normalCamPos = CameraPosition("NormalCamPos", player.transform, 6, 3);
 		spider.swingCamPos = CameraPosition("SwingCamPos", player.transform, 10, 5);
-		spider.hook = Obj("Hook", player.transform);
 		spider.hookTargetObject = Obj("HookTarget", player.transform).transform;
 		spider.hookTargetObject.localPosition = new Vector3(0, 1.5f, 0);
 		spider.smoothing = 5;
