@@ -74,6 +74,7 @@ public class MenuTests : GameTest
 		Wait(Program.Frame);
 		Assert.Equal("Main", Engine.ActiveScene);
 	}
+
 	[Fact]
 	public void LevelButtonsNumberFromNameLockAboveUnlockedAndStartOpenLevels()
 	{
