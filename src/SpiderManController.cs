@@ -59,7 +59,8 @@ public class SpiderManController : MonoBehaviour {
 		anime.SetLayerWeight (7, 1);
 		anime.SetTrigger ("ShootWebSling");
 
-		webLine = gameObject.AddComponent<LineRenderer> ();
+		webLine = GetComponent<LineRenderer> ();
+		if (webLine == null) webLine = gameObject.AddComponent<LineRenderer> ();
 		webLine.material = webMat;
 		webLine.SetPosition (0, hookTargetObject.position);
 		webLine.SetPosition (1, target.position);
@@ -71,7 +72,7 @@ public class SpiderManController : MonoBehaviour {
 	void DestroyLineRendere()
 	{
 		anime.SetLayerWeight (7, 0);
-		Destroy (GetComponent<LineRenderer> ());
+		if (!swinging) Destroy (GetComponent<LineRenderer> ());
 	}
 
 	void OnTriggerEnter(Collider other)
@@ -89,7 +90,8 @@ public class SpiderManController : MonoBehaviour {
 
 			gameObject.AddComponent<HingeJoint> ().anchor = new Vector3 (0,30,10);
 			webAttachPoint = GetComponent<HingeJoint> ().connectedAnchor;
-			webLine = gameObject.AddComponent<LineRenderer> ();
+			webLine = GetComponent<LineRenderer> ();
+			if (webLine == null) webLine = gameObject.AddComponent<LineRenderer> ();
 			webLine.material = webMat;
 			webLine.SetPosition (0, hookTargetObject.position);
 			webLine.SetPosition (1, webAttachPoint);

@@ -177,6 +177,33 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void SwingWithinTwoSecondsOfAWebShotKeepsItsLineUntilTheWebBreaks()
+	{
+		Play(5);
+		Program.Touch("EscapingTheif");
+		Game.player.GetComponent<vThirdPersonController>().isGrounded = false;
+		Wait(1);
+		CrossPlatformInputManager.SetButtonDown("X");
+		Wait(1.1f);
+		Assert.NotNull(Game.player.GetComponent<LineRenderer>());
+		Wait(0.3f);
+		Assert.Null(Game.player.GetComponent<HingeJoint>());
+		Assert.Null(Game.player.GetComponent<LineRenderer>());
+	}
+
+	[Fact]
+	public void ThiefReachedDuringASwingIsStillWebbedAndItsObjectiveAdvances()
+	{
+		Play(5);
+		Game.player.GetComponent<vThirdPersonController>().isGrounded = false;
+		CrossPlatformInputManager.SetButtonDown("X");
+		Wait(0.1f);
+		Program.Touch("EscapingTheif");
+		Wait(3);
+		Assert.Equal(1, Game.currentObjective);
+	}
+
+	[Fact]
 	public void SwingStartsOnlyInTheAirBreaksAfterItsTimeAndTheGroundBringsTheNormalCamera()
 	{
 		Play(1);
