@@ -100,8 +100,6 @@ public class SpiderManController : MonoBehaviour {
 			swinging = true;
 			charInput.enabled = false;
 
-			int r = Random.Range (1, 5);
-
 			ChangeCamTarget (swingCamPos);
 
 			anime.SetLayerWeight (6, 1);
